@@ -1,0 +1,148 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration.Install;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using QuameRo;
+using Microsoft.Win32;
+
+namespace CustomInstallerActions
+{
+    [RunInstaller(true)]
+    public partial class ScreenDASH : Installer
+    {
+        public ScreenDASH()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Registers an "Open with" verb for each extension in the File_Extensions resource. Any
+        /// exception ends the loop, so later extensions are skipped and the error goes to the log.
+        /// </summary>
+        public override void Install(IDictionary stateSaver)
+        {
+            base.Install(stateSaver);
+            // File extensions separated by a comma e.g (".png", ".wmf")
+            string fileExtensionsCheck = CustomInstallerActions.Properties.Resources.File_Extensions;
+            string appmachinename = "ScreenDASH!";
+            string menustring = "Open with &ScreenDASH!";
+
+            // Explorer replaces %1 with the clicked file's path, and the quotes keep a path with
+            // spaces as one argument.
+            string appname = Application.ExecutablePath + " \"%1\"";
+            try
+            {
+                #region Check for Extensions
+                // Entries are not trimmed, so the resource must list them without spaces, e.g.
+                // ".png,.wmf".
+                string[] fileExtentions = fileExtensionsCheck.Split(',');
+                {
+                    foreach (string extention in fileExtentions)
+                    {
+                        using (RegistryKey keyxxx = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + extention, true))
+                        {
+                            RegistryKey key = keyxxx;
+                            if (key == null)
+                            {
+                                key = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + extention);
+                            }
+
+                            object o = string.Empty;
+                            o = key.GetValue("");
+                            // The extension's default value names its ProgID. A different existing
+                            // value is replaced, so afterwards it always reads "ScreenDASH.exe".
+                            if (o == null || o.ToString() != "ScreenDASH.exe")
+                            {
+                                key.SetValue("", "ScreenDASH.exe");
+                                o = key.GetValue("").ToString();
+                            }
+
+                            string pathString = o.ToString();
+                            key.Close();
+                            if ((pathString != null) && (pathString.Length > 0))
+                            {
+                                // If this key is not found, the ProgID key is created under the
+                                // current user's classes instead.
+                                using (key = Registry.ClassesRoot.OpenSubKey("Software\\Classes\\" + pathString, true))
+                                {
+                                    if (key == null)
+                                        key = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + pathString);
+
+                                    // Builds shell\ScreenDASH!\command to hold the launch command.
+                                    // The verb key's own default value is the menu text, where &
+                                    // marks S as the access key.
+                                    string shell = "shell\\" + appmachinename + "\\command";
+                                    RegistryKey subKey = key.CreateSubKey(shell);
+                                    if (subKey != null)
+                                    {
+                                        subKey.SetValue("", appname);
+                                        subKey.Close();
+                                        subKey = key.OpenSubKey("shell\\" + appmachinename, true);
+                                        if (subKey != null)
+                                        {
+                                            subKey.SetValue("", menustring);
+                                            subKey.Close();
+                                        }
+                                    }
+                                    key.Close();
+                                }
+                            }
+                        }
+                    }
+                }
+                #endregion
+            }
+            catch (Exception ex)
+            {
+                // Frame 0 is this method, so these entries are tagged "Install".
+                LogWriter.WriteLog(new StackTrace().GetFrame(0).GetMethod().Name, "Error: " + ex.ToString());
+            }
+            finally
+            {
+                LogWriter.WriteLog(new StackTrace().GetFrame(0).GetMethod().Name, "Successfully wrote values to registry");
+            }
+        }
+        public override void Uninstall(IDictionary savedState)
+        {
+            base.Uninstall(savedState);
+            try
+            {
+                // DeleteSubKeyTree throws when the key is missing, so each tree is deleted only
+                // after opening it succeeds.
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey("SOFTWARE\\ScreenDASH"))
+                {
+                    if (key != null)
+                    {
+                        Registry.CurrentUser.DeleteSubKeyTree("SOFTWARE\\ScreenDASH");
+                        key.Close();
+                    }
+                }
+
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Classes\\ScreenDASH.exe"))
+                {
+                    if (key != null)
+                    {
+                        Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\ScreenDASH.exe");
+                        key.Close();
+                    }
+                }
+                if (File.Exists(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\ScreenDASH\", "app.settings.xml")))
+                {
+                    File.Delete(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\ScreenDASH\", "app.settings.xml"));
+                }
+            }
+            catch (Exception ex)
+            {
+                LogWriter.WriteLog(new StackTrace().GetFrame(0).GetMethod().Name, "Error: " + ex.ToString());
+            }
+            finally
+            {
+                LogWriter.WriteLog(new StackTrace().GetFrame(0).GetMethod().Name, "Successfully removed values to registry");
+            }
+        }
+    }
+}
