@@ -130,9 +130,9 @@ namespace CustomInstallerActions
                         key.Close();
                     }
                 }
-                if (File.Exists(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\ScreenDASH\", "app.settings.xml")))
+                if (File.Exists(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH", "app.settings.xml")))
                 {
-                    File.Delete(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\ScreenDASH\", "app.settings.xml"));
+                    File.Delete(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH", "app.settings.xml"));
                 }
             }
             catch (Exception ex)

@@ -81,7 +81,7 @@ namespace QuameRo
 			ImageFormat[] fmts = new ImageFormat[] { ImageFormat.Png, ImageFormat.Jpeg , ImageFormat.Gif , ImageFormat.Bmp};
 
 			string folderName = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-			folderName += @"\ScreenCapture";
+			folderName = Path.Combine(folderName, "ScreenCapture");
 			if (!System.IO.Directory.Exists(folderName))
 			{
 				System.IO.Directory.CreateDirectory( folderName );
@@ -91,7 +91,7 @@ namespace QuameRo
 			// below, so UploadAs must list its values in the order Png, Jpeg, Gif, Bmp. For
 			// example, value 1 yields the second name and saves as Jpeg. Ticks keep each shot's
 			// name distinct, and folderName now holds the full file path.
-			folderName = folderName + @"\shot_" + DateTime.Now.Ticks + "." + uploadFormats[(int)UserPreference.UploadAs];
+			folderName = Path.Combine(folderName, "shot_" + DateTime.Now.Ticks + "." + uploadFormats[(int)UserPreference.UploadAs]);
 			Bitmap toSave = new Bitmap(CanvasArea.Picture, CanvasArea.Picture.Size);
 			toSave.Save(folderName, fmts[(int)UserPreference.UploadAs]);
 

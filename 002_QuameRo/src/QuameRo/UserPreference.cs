@@ -55,8 +55,8 @@ namespace QuameRo
         /// data folder.
         /// </summary>
         private static string configfilename = Path.Combine(Environment.GetFolderPath
-                (Environment.SpecialFolder.LocalApplicationData) +
-                    "\\ScreenDASH\\", "app.settings.xml");
+                (Environment.SpecialFolder.LocalApplicationData),
+                    "ScreenDASH", "app.settings.xml");
         private static UploadAs uploadas = UploadAs.PNG;
         private static bool rasterizeonupload = true;
         private static int adType = 1;
@@ -370,7 +370,7 @@ namespace QuameRo
                 {
                     // Strips the file name to leave the folder path, which ends in ScreenDASH.
                     // CreateDirectory does nothing if the folder already exists.
-                    Directory.CreateDirectory(configfilename.Remove(configfilename.LastIndexOf("\\")));
+                    Directory.CreateDirectory(Path.GetDirectoryName(configfilename));
 
                     // Creates a zero-length file. Nothing is written until SaveToFile runs, so the
                     // defaults stay in memory only.

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using QuameRo.Common;
 
 namespace QuameRo
 {
@@ -81,7 +80,7 @@ namespace QuameRo
             // Thumbnails come only from the "thumbs" subfolder; the selectable path built below
             // points at the same file name one level up, so each full image must sit beside its
             // thumbs folder.
-            FileInfo[] fiArray = di.GetFiles("thumbs\\*.png");
+            FileInfo[] fiArray = di.GetFiles(Path.Combine("thumbs", "*.png"));
             //reference: MSDN ListView Tutorial (http://msdn.microsoft.com/en-us/library/aa983739(v=vs.71).aspx)
             ImageList lvImages = new ImageList();
             lvImages.ImageSize = new Size(70, 60);
@@ -91,7 +90,7 @@ namespace QuameRo
             for (int idx = 0; idx < fiArray.Length; idx++)
             {
                 baseName = Path.GetFileNameWithoutExtension(fiArray[idx].Name);
-                string actualPath = Path.Combine(di.FullName + "\\thumbs\\", fiArray[idx].Name);
+                string actualPath = Path.Combine(di.FullName, "thumbs", fiArray[idx].Name);
 
                 Image img = Image.FromFile(actualPath);
                 ListViewItem item;

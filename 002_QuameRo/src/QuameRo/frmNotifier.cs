@@ -306,7 +306,7 @@ namespace QuameRo
             }
             else if (e.Error != null)
             {
-                frmMain.wbBrowser.Navigate(System.IO.Directory.GetCurrentDirectory() + "\\error.html");
+                frmMain.wbBrowser.Navigate(Path.Combine(System.IO.Directory.GetCurrentDirectory(), "error.html"));
                 frmMain.wbBrowser.Visible = true;
 
                 this.Close();
@@ -377,7 +377,7 @@ namespace QuameRo
                             // The local copy keeps the captured file's name and goes into
                             // LocalSavePath.
                             Image image = Image.FromFile(this.file);
-                            image.Save(UserPreference.LocalSavePath + "\\" + Path.GetFileName(this.file));
+                            image.Save(Path.Combine(UserPreference.LocalSavePath, Path.GetFileName(this.file)));
                         }
 
                         if (UserPreference.AutoCopylink)

@@ -1,0 +1,18 @@
+using System;
+using System.IO;
+
+namespace QuameRo
+{
+    /// <summary>
+    /// Appends dated lines to ScreenDASH.log in the settings folder, the folder of app.settings.xml.
+    /// </summary>
+    public class LogWriter
+    {
+        public static void WriteLog(string tag, string message)
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH");
+            Directory.CreateDirectory(folder);
+            File.AppendAllText(Path.Combine(folder, "ScreenDASH.log"), DateTime.Now + " " + tag + ": " + message + Environment.NewLine);
+        }
+    }
+}
