@@ -4,7 +4,7 @@ using System.IO;
 namespace QuameRo
 {
     /// <summary>
-    /// Appends dated lines to ScreenDASH.log in the settings folder, the folder of app.settings.xml.
+    /// Appends dated lines to log.txt in the settings folder, the folder of app.settings.xml.
     /// </summary>
     public class LogWriter
     {
@@ -12,7 +12,7 @@ namespace QuameRo
         {
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH");
             Directory.CreateDirectory(folder);
-            File.AppendAllText(Path.Combine(folder, "ScreenDASH.log"), DateTime.Now + " " + tag + ": " + message + Environment.NewLine);
+            File.AppendAllText(Path.Combine(folder, "log.txt"), DateTime.Now + " " + tag + ": " + message + Environment.NewLine);
         }
     }
 }

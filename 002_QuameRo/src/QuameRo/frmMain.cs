@@ -234,7 +234,7 @@ namespace QuameRo
             this.Controls.Add(this.socialNetwork);
             this.Controls.Add(this.toolStrip);
             this.Name = "frmMain";
-            this.Text = "ScreenDASH!";
+            this.Text = "QuameRo";
             this.Load += new System.EventHandler(this.frmMain_Load);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
             this.toolStrip.ResumeLayout(false);
