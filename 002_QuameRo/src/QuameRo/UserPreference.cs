@@ -354,6 +354,9 @@ namespace QuameRo
                             case "slotid":
                                 slotid = valueofsetting;
                                 break;
+                            case "autoCopylink":
+                                autoCopylink = Boolean.Parse(valueofsetting);
+                                break;
                         }
                     }
                     returnval = 1;
