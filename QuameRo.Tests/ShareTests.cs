@@ -68,7 +68,6 @@ namespace QuameRo.Tests
             }
             string shot = Directory.GetFiles(localCopies).Single();
             StringAssert.StartsWith("shot_", Path.GetFileName(shot));
-            Assert.IsTrue(File.Exists(Path.Combine(Ui.AppData, "ScreenCapture", Path.GetFileName(shot))));
             CollectionAssert.AreEqual(Download(link), File.ReadAllBytes(Path.Combine(Ui.AppData, "ScreenCapture", Path.GetFileName(shot))));
         }
 
