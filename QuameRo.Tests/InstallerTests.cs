@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using System.Windows.Forms;
 using CustomInstallerActions;
 using Microsoft.Win32;
 using NUnit.Framework;
@@ -23,7 +22,7 @@ namespace QuameRo.Tests
             }
             RegistryKey verb = Registry.CurrentUser.OpenSubKey(@"Software\Classes\ScreenDASH.exe\shell\ScreenDASH!");
             Assert.AreEqual("Open with &ScreenDASH!", verb.GetValue(""));
-            Assert.AreEqual(Application.ExecutablePath + " \"%1\"", verb.OpenSubKey("command").GetValue(""));
+            Assert.AreEqual(typeof(LogWriter).Assembly.Location + " \"%1\"", verb.OpenSubKey("command").GetValue(""));
             StringAssert.Contains("Install: Successfully wrote values to registry", File.ReadAllText(Log));
             StringAssert.DoesNotContain("Error", File.ReadAllText(Log));
         }

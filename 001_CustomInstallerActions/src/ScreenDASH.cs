@@ -33,7 +33,7 @@ namespace CustomInstallerActions
 
             // Explorer replaces %1 with the clicked file's path, and the quotes keep a path with
             // spaces as one argument.
-            string appname = Application.ExecutablePath + " \"%1\"";
+            string appname = typeof(LogWriter).Assembly.Location + " \"%1\"";
             try
             {
                 #region Check for Extensions
