@@ -10,7 +10,7 @@ namespace QuameRo
     {
         public static void WriteLog(string tag, string message)
         {
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH");
+            string folder = Path.GetDirectoryName(UserPreference.configfilename);
             Directory.CreateDirectory(folder);
             File.AppendAllText(Path.Combine(folder, "log.txt"), DateTime.Now + " " + tag + ": " + message + Environment.NewLine);
         }

@@ -54,7 +54,7 @@ namespace QuameRo
         /// The settings file is app.settings.xml in a ScreenDASH folder under the local application
         /// data folder.
         /// </summary>
-        private static string configfilename = Path.Combine(Environment.GetFolderPath
+        internal static string configfilename = Path.Combine(Environment.GetFolderPath
                 (Environment.SpecialFolder.LocalApplicationData),
                     "ScreenDASH", "app.settings.xml");
         private static UploadAs uploadas = UploadAs.PNG;
