@@ -99,11 +99,12 @@ namespace QuameRo.Tests
         }
 
         [Test]
-        public void AFirstRunCreatesTheFolderAndAnEmptyFile()
+        public void AFirstRunCreatesTheFolderAndAnEmptyFileThatTheNextLoadReportsAsMinusOne()
         {
             Directory.Delete(Path.GetDirectoryName(Ui.SettingsFile), true);
             Assert.AreEqual(0, UserPreference.LoadFromFile());
             Assert.AreEqual(0, new FileInfo(Ui.SettingsFile).Length);
+            Assert.AreEqual(-1, UserPreference.LoadFromFile());
         }
     }
 }

@@ -227,9 +227,9 @@ namespace QuameRo
         }
 
         /// <summary>
-        /// Returns 1 when every row was applied, -1 when a row failed to parse, and 0 when no file
-        /// existed and an empty one was created. A parse failure leaves the rows read before it
-        /// applied and the rest at their defaults.
+        /// Returns 1 when every row was applied, -1 when the file or a row failed to parse, and 0
+        /// when no file existed and an empty one was created. A parse failure leaves the rows read
+        /// before it applied and the rest at their defaults.
         /// </summary>
         public static int LoadFromFile()
         {
@@ -237,12 +237,11 @@ namespace QuameRo
             if (File.Exists(UserPreference.configfilename))
             {
                 DataSet dataSet = new DataSet();
-                // ReadXml sits outside the try, so a malformed file throws out of this method
-                // instead of returning -1. An empty file, such as the one created below on first
-                // run, also fails here on the next start.
-                dataSet.ReadXml(configfilename);
                 try
                 {
+                    // A malformed file, or the empty one created below on first run when no save
+                    // followed, fails here and yields -1.
+                    dataSet.ReadXml(configfilename);
                     // Rows are matched by name, not position, so their order in the file does not
                     // matter. Unknown names are ignored, and a missing row keeps its field's
                     // default.
