@@ -42,7 +42,7 @@ namespace QuameRo.Tests
             UserPreference.ImageUploadMode = UploadMode.FTP;
             UserPreference.ServerPath = "host/dir";
             UserPreference.UserName = "name";
-            UserPreference.Password = "word";
+            UserPreference.Password = "s3cret";
             UserPreference.SaveLocalCopy = true;
             UserPreference.LocalSavePath = "/copies";
             UserPreference.SavePath = "/saved";
@@ -60,6 +60,7 @@ namespace QuameRo.Tests
             UserPreference.AutoCopylink = false;
             UserPreference.SaveToFile();
             string saved = File.ReadAllText(Ui.SettingsFile);
+            StringAssert.DoesNotContain("s3cret", saved);
 
             File.WriteAllText(Ui.SettingsFile, original);
             UserPreference.LoadFromFile();
@@ -76,7 +77,7 @@ namespace QuameRo.Tests
             Assert.AreEqual(new[] { false, false, false }, new[] { UserPreference.GetWarning(WarningType.Rasterize), UserPreference.GetWarning(WarningType.Crop), UserPreference.GetWarning(WarningType.Save) });
             Assert.AreEqual(UploadMode.FTP, UserPreference.ImageUploadMode);
             Assert.AreEqual(UploadAs.GIF, UserPreference.UploadAs);
-            Assert.AreEqual(new[] { "host/dir", "name", "word", "/copies", "/saved", "pub", "slot" }, new[] { UserPreference.ServerPath, UserPreference.UserName, UserPreference.Password, UserPreference.LocalSavePath, UserPreference.SavePath, UserPreference.PubID, UserPreference.SlotID });
+            Assert.AreEqual(new[] { "host/dir", "name", "s3cret", "/copies", "/saved", "pub", "slot" }, new[] { UserPreference.ServerPath, UserPreference.UserName, UserPreference.Password, UserPreference.LocalSavePath, UserPreference.SavePath, UserPreference.PubID, UserPreference.SlotID });
             Assert.AreEqual(new uint[] { 7, 8 }, new[] { UserPreference.SilentModeKey, UserPreference.FullModeKey });
             Assert.AreEqual(
                 new[] { true, true, false, false, true, false, false },
@@ -105,6 +106,14 @@ namespace QuameRo.Tests
             Assert.AreEqual(0, UserPreference.LoadFromFile());
             Assert.AreEqual(0, new FileInfo(Ui.SettingsFile).Length);
             Assert.AreEqual(-1, UserPreference.LoadFromFile());
+        }
+
+        [Test]
+        public void APasswordThatAnOlderFileHoldsAsPlainTextIsTakenAsItIs()
+        {
+            File.WriteAllText(Ui.SettingsFile, "<NewDataSet><AppSetting><name>password</name><value>word</value></AppSetting></NewDataSet>");
+            Assert.AreEqual(1, UserPreference.LoadFromFile());
+            Assert.AreEqual("word", UserPreference.Password);
         }
     }
 }

@@ -5,6 +5,8 @@ using System.Drawing;
 using System.IO;
 using System.Data;
 using System.Collections;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace QuameRo
 {
@@ -91,6 +93,33 @@ namespace QuameRo
         {
             Color cc = Color.FromArgb(Int32.Parse(c));
             return cc;
+        }
+
+        /// <summary>
+        /// Encrypts the password for the current user with ProtectedData and stores it as Base64,
+        /// so the settings file holds no readable password.
+        /// </summary>
+        private static string GetPasswordString(string c)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(c), null,
+                DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// Reverses GetPasswordString. Text that does not decrypt, such as the plain password an
+        /// older file holds, is taken as it is.
+        /// </summary>
+        private static string GetStringPassword(string c)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(c), null,
+                    DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return c;
+            }
         }
 
         private static string GetFontString(Font c)
@@ -187,8 +216,8 @@ namespace QuameRo
 
             dataSet.Tables[0].Rows.Add("username", UserPreference.username);
 
-            // The password is written as plain text, as it was entered.
-            dataSet.Tables[0].Rows.Add("password", UserPreference.password);
+            dataSet.Tables[0].Rows.Add("password", UserPreference.GetPasswordString
+                                                    (UserPreference.password));
 
             dataSet.Tables[0].Rows.Add("savelocalcopy", UserPreference.savelocalcopy);
 
@@ -306,7 +335,7 @@ namespace QuameRo
                                 UserPreference.username = valueofsetting;
                                 break;
                             case "password":
-                                UserPreference.password = valueofsetting;
+                                UserPreference.password = UserPreference.GetStringPassword(valueofsetting);
                                 break;
                             case "savelocalcopy":
                                 UserPreference.savelocalcopy = Boolean.Parse(valueofsetting);
