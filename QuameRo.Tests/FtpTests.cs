@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
 
@@ -34,6 +36,11 @@ namespace QuameRo.Tests
                 File.ReadAllBytes(Path.Combine(Environment.GetEnvironmentVariable("FTP_DIR"), name)));
             notifier.Close();
             main.Close();
+            foreach (string uploaderEvent in new[] { "UploadComplete", "UploadProgress" })
+            {
+                Delegate handlers = (Delegate)typeof(AsynchronousFtpUploader).GetField(uploaderEvent, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.IsFalse(handlers != null && handlers.GetInvocationList().Any(h => h.Target == notifier), uploaderEvent);
+            }
         }
 
         [Test]

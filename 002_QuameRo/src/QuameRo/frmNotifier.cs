@@ -162,7 +162,7 @@ namespace QuameRo
             this.webClient.UploadProgressChanged += this.webClient_UploadProgressChanged;
 
             // These events are static, so every notifier that is created adds its own handlers to
-            // them.
+            // them, and Dispose removes them again.
             AsynchronousFtpUploader.UploadComplete += this.AsynchronousFtpUploader_UploadComplete;
             AsynchronousFtpUploader.UploadProgress += this.AsynchronousFtpUploader_UploadProgress;
             AsynchronousFtpUploader.Parent = this;
@@ -510,6 +510,9 @@ namespace QuameRo
             {
                 this.components.Dispose();
             }
+
+            AsynchronousFtpUploader.UploadComplete -= this.AsynchronousFtpUploader_UploadComplete;
+            AsynchronousFtpUploader.UploadProgress -= this.AsynchronousFtpUploader_UploadProgress;
 
             base.Dispose(disposing);
         }
