@@ -94,6 +94,7 @@ namespace QuameRo
 			folderName = Path.Combine(folderName, "shot_" + DateTime.Now.Ticks + "." + uploadFormats[(int)UserPreference.UploadAs]);
 			Bitmap toSave = new Bitmap(CanvasArea.Picture, CanvasArea.Picture.Size);
 			toSave.Save(folderName, fmts[(int)UserPreference.UploadAs]);
+			toSave.Dispose();
 
 			frmNotifier m_notifier;
 

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Data;
 using System.Collections;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -124,7 +125,7 @@ namespace QuameRo
 
         private static string GetFontString(Font c)
         {
-            return c.Name + "," + c.Style + "," + c.Size;
+            return c.Name + "," + c.Style + "," + c.Size.ToString(CultureInfo.InvariantCulture);
         }
 
         private static Font GetStringFont(string c)
@@ -155,7 +156,7 @@ namespace QuameRo
                         fs = FontStyle.Regular; break;
                 }
                 // vals[2] could invalidate file
-                cc = new Font(vals[0], float.Parse(vals[2]), fs);
+                cc = new Font(vals[0], float.Parse(vals[2], CultureInfo.InvariantCulture), fs);
             }
             else
             {

@@ -92,7 +92,8 @@ namespace QuameRo
                 baseName = Path.GetFileNameWithoutExtension(fiArray[idx].Name);
                 string actualPath = Path.Combine(di.FullName, "thumbs", fiArray[idx].Name);
 
-                Image img = Image.FromFile(actualPath);
+                // Read through a stream so that the thumbnail file is not kept open.
+                Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(actualPath)));
                 ListViewItem item;
                 // In trial mode the first three files (idx 0, 1, 2) stay selectable and every
                 // later one gets a lock. The order comes from GetFiles, so which three are free
@@ -127,6 +128,7 @@ namespace QuameRo
                         g.DrawImage(lImage, new Rectangle(paintX, paintY, cWidth, cHeight),
                                            0, 0, cWidth, cHeight, GraphicsUnit.Pixel, imageAttributes);
                         //set new image
+                        img.Dispose();
                         img = newImage;
                     }
                     lvImages.Images.Add(img);

@@ -378,6 +378,7 @@ namespace QuameRo
                             // LocalSavePath.
                             Image image = Image.FromFile(this.file);
                             image.Save(Path.Combine(UserPreference.LocalSavePath, Path.GetFileName(this.file)));
+                            image.Dispose();
                         }
 
                         if (UserPreference.AutoCopylink)
@@ -421,6 +422,7 @@ namespace QuameRo
                 }
                 else
                 {
+                    this.detailsPanel.Location = new Point(4, 40);
                     // An FTP upload gives only a plain ftp link, so the forum and HTML fields are
                     // set to N/A.
                     string j = "ftp://" + UserPreference.ServerPath + "/" + Path.GetFileName(this.file);
@@ -490,7 +492,7 @@ namespace QuameRo
             {
                 TextBox txtBox = sender as TextBox;
                 txtBox.SelectionStart = 0;
-                txtBox.SelectionLength = this.txtIMURL.Text.Length;
+                txtBox.SelectionLength = txtBox.Text.Length;
             }
         }
 
