@@ -30,12 +30,16 @@ namespace QuameRo.Tests
         [Test]
         public void UninstallRemovesTheKeysAndTheSettingsFileAndRunsAgainWithNothingToRemove()
         {
-            new ScreenDASH().Install(new Hashtable());
+            Registry.CurrentUser.CreateSubKey(@"Software\Classes\.png").SetValue("", "pngfile");
+            Hashtable state = new Hashtable();
+            new ScreenDASH().Install(state);
             Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ScreenDASH").SetValue("auth_code", "0");
             Directory.CreateDirectory(Path.GetDirectoryName(Ui.SettingsFile));
             UserPreference.SaveToFile();
 
-            new ScreenDASH().Uninstall(null);
+            new ScreenDASH().Uninstall(state);
+            Assert.AreEqual("pngfile", Registry.CurrentUser.OpenSubKey(@"Software\Classes\.png").GetValue(""));
+            Assert.IsNull(Registry.CurrentUser.OpenSubKey(@"Software\Classes\.jpg").GetValue(""));
             Assert.IsNull(Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ScreenDASH"));
             Assert.IsNull(Registry.CurrentUser.OpenSubKey(@"Software\Classes\ScreenDASH.exe"));
             Assert.IsFalse(File.Exists(Ui.SettingsFile));

@@ -54,9 +54,11 @@ namespace CustomInstallerActions
                             object o = string.Empty;
                             o = key.GetValue("");
                             // The extension's default value names its ProgID. A different existing
-                            // value is replaced, so afterwards it always reads "ScreenDASH.exe".
+                            // value is kept in the saved state for Uninstall and replaced, so
+                            // afterwards it always reads "ScreenDASH.exe".
                             if (o == null || o.ToString() != "ScreenDASH.exe")
                             {
+                                stateSaver[extention] = o;
                                 key.SetValue("", "ScreenDASH.exe");
                                 o = key.GetValue("").ToString();
                             }
@@ -128,6 +130,22 @@ namespace CustomInstallerActions
                     {
                         Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\ScreenDASH.exe");
                         key.Close();
+                    }
+                }
+                // Each extension that still names ScreenDASH.exe gets back the ProgID that Install
+                // kept in the saved state, or loses the value when there was none.
+                foreach (string extention in CustomInstallerActions.Properties.Resources.File_Extensions.Split(','))
+                {
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + extention, true))
+                    {
+                        if (key != null && "ScreenDASH.exe".Equals(key.GetValue("")))
+                        {
+                            object original = savedState == null ? null : savedState[extention];
+                            if (original == null)
+                                key.DeleteValue("");
+                            else
+                                key.SetValue("", original);
+                        }
                     }
                 }
                 if (File.Exists(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH", "app.settings.xml")))
