@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Configuration.Install;
 using System.Diagnostics;
 using System.IO;
-using System.Windows.Forms;
 using QuameRo;
 using Microsoft.Win32;
 
@@ -28,62 +27,61 @@ namespace CustomInstallerActions
             base.Install(stateSaver);
             // File extensions separated by a comma e.g (".png", ".wmf")
             string fileExtensionsCheck = CustomInstallerActions.Properties.Resources.File_Extensions;
-            string appmachinename = "ScreenDASH!";
+            string verbName = "ScreenDASH!";
             string menustring = "Open with &ScreenDASH!";
 
             // Explorer replaces %1 with the clicked file's path, and the quotes keep a path with
             // spaces as one argument.
-            string appname = typeof(LogWriter).Assembly.Location + " \"%1\"";
+            string command = typeof(LogWriter).Assembly.Location + " \"%1\"";
             try
             {
                 #region Check for Extensions
                 // Entries are not trimmed, so the resource must list them without spaces, e.g.
                 // ".png,.wmf".
-                string[] fileExtentions = fileExtensionsCheck.Split(',');
+                string[] fileExtensions = fileExtensionsCheck.Split(',');
                 {
-                    foreach (string extention in fileExtentions)
+                    foreach (string extension in fileExtensions)
                     {
-                        using (RegistryKey keyxxx = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + extention, true))
+                        using (RegistryKey existingKey = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + extension, true))
                         {
-                            RegistryKey key = keyxxx;
+                            RegistryKey key = existingKey;
                             if (key == null)
                             {
-                                key = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + extention);
+                                key = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + extension);
                             }
 
-                            object o = string.Empty;
-                            o = key.GetValue("");
+                            object value = key.GetValue("");
                             // The extension's default value names its ProgID. A different existing
                             // value is kept in the saved state for Uninstall and replaced, so
                             // afterwards it always reads "ScreenDASH.exe".
-                            if (o == null || o.ToString() != "ScreenDASH.exe")
+                            if (value == null || value.ToString() != "ScreenDASH.exe")
                             {
-                                stateSaver[extention] = o;
+                                stateSaver[extension] = value;
                                 key.SetValue("", "ScreenDASH.exe");
-                                o = key.GetValue("").ToString();
+                                value = key.GetValue("").ToString();
                             }
 
-                            string pathString = o.ToString();
+                            string progId = value.ToString();
                             key.Close();
-                            if ((pathString != null) && (pathString.Length > 0))
+                            if ((progId != null) && (progId.Length > 0))
                             {
                                 // If this key is not found, the ProgID key is created under the
                                 // current user's classes instead.
-                                using (key = Registry.ClassesRoot.OpenSubKey("Software\\Classes\\" + pathString, true))
+                                using (key = Registry.ClassesRoot.OpenSubKey("Software\\Classes\\" + progId, true))
                                 {
                                     if (key == null)
-                                        key = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + pathString);
+                                        key = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + progId);
 
                                     // Builds shell\ScreenDASH!\command to hold the launch command.
                                     // The verb key's own default value is the menu text, where &
                                     // marks S as the access key.
-                                    string shell = "shell\\" + appmachinename + "\\command";
+                                    string shell = "shell\\" + verbName + "\\command";
                                     RegistryKey subKey = key.CreateSubKey(shell);
                                     if (subKey != null)
                                     {
-                                        subKey.SetValue("", appname);
+                                        subKey.SetValue("", command);
                                         subKey.Close();
-                                        subKey = key.OpenSubKey("shell\\" + appmachinename, true);
+                                        subKey = key.OpenSubKey("shell\\" + verbName, true);
                                         if (subKey != null)
                                         {
                                             subKey.SetValue("", menustring);
@@ -134,13 +132,13 @@ namespace CustomInstallerActions
                 }
                 // Each extension that still names ScreenDASH.exe gets back the ProgID that Install
                 // kept in the saved state, or loses the value when there was none.
-                foreach (string extention in CustomInstallerActions.Properties.Resources.File_Extensions.Split(','))
+                foreach (string extension in CustomInstallerActions.Properties.Resources.File_Extensions.Split(','))
                 {
-                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + extention, true))
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + extension, true))
                     {
                         if (key != null && "ScreenDASH.exe".Equals(key.GetValue("")))
                         {
-                            object original = savedState == null ? null : savedState[extention];
+                            object original = savedState == null ? null : savedState[extension];
                             if (original == null)
                                 key.DeleteValue("");
                             else
@@ -148,9 +146,9 @@ namespace CustomInstallerActions
                         }
                     }
                 }
-                if (File.Exists(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH", "app.settings.xml")))
+                if (File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH", "app.settings.xml")))
                 {
-                    File.Delete(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH", "app.settings.xml"));
+                    File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ScreenDASH", "app.settings.xml"));
                 }
             }
             catch (Exception ex)
