@@ -53,7 +53,7 @@ namespace QuameRo
 
         private Label label4;
 
-        private static OpenSettingsHandler openssDelegate;
+        private static OpenSettingsHandler openSettingsDelegate;
 
         private Panel pnlFacebook;
 
@@ -100,13 +100,13 @@ namespace QuameRo
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                openssDelegate += value;
+                openSettingsDelegate += value;
             }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                openssDelegate -= value;
+                openSettingsDelegate -= value;
             }
         }
 
@@ -248,12 +248,8 @@ namespace QuameRo
             {
                 if (this.uploadMode == UploadMode.FTP)
                 {
-                    string temp_filename = Path.ChangeExtension(this.file, UserPreference.UploadAs.ToString());
-                    string URI = "ftp://" + UserPreference.ServerPath;
-                    string ftpusername = UserPreference.UserName;
-                    string ftppw = UserPreference.Password;
-
-                    AsynchronousFtpUploader.Begin(URI, this.file, ftpusername, ftppw);
+                    AsynchronousFtpUploader.Begin(
+                        "ftp://" + UserPreference.ServerPath, this.file, UserPreference.UserName, UserPreference.Password);
                 }
 
                 if (this.uploadMode == UploadMode.Server)
@@ -276,7 +272,7 @@ namespace QuameRo
 
                 // Passes the user's Yes or No to the OpenSettings subscribers, so they decide
                 // whether to open the FTP settings.
-                openssDelegate(result);
+                openSettingsDelegate(result);
 
                 this.Close();
             }
@@ -425,8 +421,7 @@ namespace QuameRo
                     this.detailsPanel.Location = new Point(4, 40);
                     // An FTP upload gives only a plain ftp link, so the forum and HTML fields are
                     // set to N/A.
-                    string j = "ftp://" + UserPreference.ServerPath + "/" + Path.GetFileName(this.file);
-                    this.txtIMURL.Text = j;
+                    this.txtIMURL.Text = "ftp://" + UserPreference.ServerPath + "/" + Path.GetFileName(this.file);
                     this.txtForum.Text = "N/A";
                     this.txtHtml.Text = "N/A";
 
@@ -443,7 +438,7 @@ namespace QuameRo
         private void webClient_UploadProgressChanged(object sender, UploadProgressChangedEventArgs e)
         {
             // Converts the bytes sent into a percentage. For example, 512 of 2048 bytes gives 25.
-            this.uploadProgress.Value = (int)(((double)e.BytesSent / (double)e.TotalBytesToSend) * 100);
+            this.uploadProgress.Value = (int)(((double)e.BytesSent / e.TotalBytesToSend) * 100);
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
