@@ -111,22 +111,22 @@ namespace QuameRo
                     using (Graphics g = Graphics.FromImage(newImage))
                     {
                         //add lock
-                        Image lImage = new Bitmap(Properties.Resources._lock);
+                        Image lockImage = new Bitmap(Properties.Resources._lock);
                         //calc coordinates
-                        int cWidth = lImage.Width;
-                        int cHeight = lImage.Height;
+                        int lockWidth = lockImage.Width;
+                        int lockHeight = lockImage.Height;
                         // The lock is painted flush with the bottom-right corner: a 70x60
                         // thumbnail with a 16x16 lock gives paintX 54, paintY 44. A lock larger
                         // than the thumbnail yields negative coordinates and is clipped.
-                        int paintX = imageWidth - cWidth;
-                        int paintY = imageHeight - cHeight;
+                        int paintX = imageWidth - lockWidth;
+                        int paintY = imageHeight - lockHeight;
 
                         ImageAttributes imageAttributes = new ImageAttributes();
                         //add background image
                         g.DrawImage(img, new Rectangle(0, 0, imageWidth, imageHeight));
                         //add lock
-                        g.DrawImage(lImage, new Rectangle(paintX, paintY, cWidth, cHeight),
-                                           0, 0, cWidth, cHeight, GraphicsUnit.Pixel, imageAttributes);
+                        g.DrawImage(lockImage, new Rectangle(paintX, paintY, lockWidth, lockHeight),
+                                           0, 0, lockWidth, lockHeight, GraphicsUnit.Pixel, imageAttributes);
                         //set new image
                         img.Dispose();
                         img = newImage;
@@ -159,57 +159,57 @@ namespace QuameRo
             else
                 height = 227;
 
-            Label label = new System.Windows.Forms.Label();
-            Label label1 = new System.Windows.Forms.Label();
-            label1.AutoSize = true;
-            label1.Location = new System.Drawing.Point(6, 3);
-            label1.Name = "lblAvailable";
-            label1.Size = new System.Drawing.Size(86, 13);
-            label1.TabIndex = 2;
-            label1.Text = "Available Clip-Art";
-            label.AutoSize = true;
-            label.Location = new System.Drawing.Point(3, 125);
-            label.Name = "lblNotAvailable";
-            label.Size = new System.Drawing.Size(273, 13);
-            label.TabIndex = 3;
-            label.Text = "Unavailable Clip-Art (Available only in ScreenDASH! Pro)";
+            Label notAvailableLabel = new System.Windows.Forms.Label();
+            Label availableLabel = new System.Windows.Forms.Label();
+            availableLabel.AutoSize = true;
+            availableLabel.Location = new System.Drawing.Point(6, 3);
+            availableLabel.Name = "lblAvailable";
+            availableLabel.Size = new System.Drawing.Size(86, 13);
+            availableLabel.TabIndex = 2;
+            availableLabel.Text = "Available Clip-Art";
+            notAvailableLabel.AutoSize = true;
+            notAvailableLabel.Location = new System.Drawing.Point(3, 125);
+            notAvailableLabel.Name = "lblNotAvailable";
+            notAvailableLabel.Size = new System.Drawing.Size(273, 13);
+            notAvailableLabel.TabIndex = 3;
+            notAvailableLabel.Text = "Unavailable Clip-Art (Available only in ScreenDASH! Pro)";
 
             // 
             // lstAvailable
             // 
-            System.Windows.Forms.ListView listView1 = new System.Windows.Forms.ListView();
-            listView1.Dock = DockStyle.None;
-            listView1.Location = new System.Drawing.Point(3, 19);
-            listView1.Name = "lstAvailable";
-            listView1.Size = new System.Drawing.Size(516, height);
-            listView1.TabIndex = 0;
-            listView1.UseCompatibleStateImageBehavior = false;
+            System.Windows.Forms.ListView availableList = new System.Windows.Forms.ListView();
+            availableList.Dock = DockStyle.None;
+            availableList.Location = new System.Drawing.Point(3, 19);
+            availableList.Name = "lstAvailable";
+            availableList.Size = new System.Drawing.Size(516, height);
+            availableList.TabIndex = 0;
+            availableList.UseCompatibleStateImageBehavior = false;
             // Both lists on every generated tab share the same handlers; the sender tells which
             // list was clicked.
-            listView1.DoubleClick += new System.EventHandler(listView1_DoubleClick);
-            listView1.Click += new System.EventHandler(listView1_Click);
+            availableList.DoubleClick += new System.EventHandler(listView_DoubleClick);
+            availableList.Click += new System.EventHandler(listView_Click);
 
             // 
             // lstNotAvailable
             // 
-            System.Windows.Forms.ListView listView2 = new System.Windows.Forms.ListView();
-            listView2.Dock = DockStyle.None;
-            listView2.Location = new System.Drawing.Point(3, 141);
-            listView2.Name = "lstNotAvailable";
-            listView2.Size = new System.Drawing.Size(516, 103);
-            listView2.TabIndex = 0;
-            listView2.UseCompatibleStateImageBehavior = false;
-            listView2.DoubleClick += new System.EventHandler(listView1_DoubleClick);
-            listView2.Click += new System.EventHandler(listView1_Click);
+            System.Windows.Forms.ListView notAvailableList = new System.Windows.Forms.ListView();
+            notAvailableList.Dock = DockStyle.None;
+            notAvailableList.Location = new System.Drawing.Point(3, 141);
+            notAvailableList.Name = "lstNotAvailable";
+            notAvailableList.Size = new System.Drawing.Size(516, 103);
+            notAvailableList.TabIndex = 0;
+            notAvailableList.UseCompatibleStateImageBehavior = false;
+            notAvailableList.DoubleClick += new System.EventHandler(listView_DoubleClick);
+            notAvailableList.Click += new System.EventHandler(listView_Click);
             // 
             // tabPage1
             // 
             TabPage page = new System.Windows.Forms.TabPage();
             page.Text = title;
-            page.Controls.Add(listView1);
-            page.Controls.Add(listView2);
-            page.Controls.Add(label);
-            page.Controls.Add(label1);
+            page.Controls.Add(availableList);
+            page.Controls.Add(notAvailableList);
+            page.Controls.Add(notAvailableLabel);
+            page.Controls.Add(availableLabel);
             page.Location = new System.Drawing.Point(4, 22);
             page.Name = "tabPage1";
             page.Padding = new System.Windows.Forms.Padding(3);
@@ -221,7 +221,7 @@ namespace QuameRo
             return page;
         }
 
-        private void listView1_DoubleClick(object sender, EventArgs e)
+        private void listView_DoubleClick(object sender, EventArgs e)
         {
             ListView lv = sender as ListView;
             // Assumes a selected item exists when the double-click fires; with none selected,
@@ -232,7 +232,7 @@ namespace QuameRo
             this.Close();
         }
 
-        private void listView1_Click(object sender, EventArgs e)
+        private void listView_Click(object sender, EventArgs e)
         {
             ListView lv = sender as ListView;
             // Clicking empty space clears the choice so OK returns an empty path.
@@ -323,8 +323,8 @@ namespace QuameRo
             this.lstAvailable.Size = new System.Drawing.Size(516, 103);
             this.lstAvailable.TabIndex = 0;
             this.lstAvailable.UseCompatibleStateImageBehavior = false;
-            this.lstAvailable.DoubleClick += new System.EventHandler(this.listView1_DoubleClick);
-            this.lstAvailable.Click += new System.EventHandler(this.listView1_Click);
+            this.lstAvailable.DoubleClick += new System.EventHandler(this.listView_DoubleClick);
+            this.lstAvailable.Click += new System.EventHandler(this.listView_Click);
             // 
             // btnOK
             // 
