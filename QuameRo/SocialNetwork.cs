@@ -62,16 +62,16 @@ namespace QuameRo
                 {
                     // The rasterize warning is switched off during Rasterize so no prompt
                     // interrupts the upload, then switched back on only if it had been on.
-                    bool flag = UserPreference.GetWarning(WarningType.Rasterize);
-                    if (flag)
+                    bool rasterizeWarning = UserPreference.GetWarning(WarningType.Rasterize);
+                    if (rasterizeWarning)
                     {
                         UserPreference.SetWarning(WarningType.Rasterize, false);
                     }
                     
                     CanvasArea.Rasterize();
-                    if (flag)
+                    if (rasterizeWarning)
                     {
-                        UserPreference.SetWarning(WarningType.Rasterize, flag);
+                        UserPreference.SetWarning(WarningType.Rasterize, rasterizeWarning);
                     }
                     
                 }			
@@ -96,23 +96,21 @@ namespace QuameRo
 			toSave.Save(folderName, fmts[(int)UserPreference.UploadAs]);
 			toSave.Dispose();
 
-			frmNotifier m_notifier;
-
             if (!AppSettings.IsTrial)
             {
                 if (this.SelectedNetwork == SocialNetworking.FTP)
                 {
-                    m_notifier = new frmNotifier(UploadMode.FTP, folderName, this.SelectedNetwork);
+                    new frmNotifier(UploadMode.FTP, folderName, this.SelectedNetwork);
                 }
                 else
                 {
-                    m_notifier = new frmNotifier(UploadMode.Server, folderName, this.SelectedNetwork);
+                    new frmNotifier(UploadMode.Server, folderName, this.SelectedNetwork);
                 }
             }
             else
             {
                 // Trial mode always uploads through the server, even for FTP.
-                m_notifier = new frmNotifier(UploadMode.Server,folderName, this.SelectedNetwork);
+                new frmNotifier(UploadMode.Server,folderName, this.SelectedNetwork);
             }
 			
 			#endregion

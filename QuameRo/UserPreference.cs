@@ -37,7 +37,7 @@ namespace QuameRo
         private static Color left = Color.Blue;
         private static Color right = Color.LightBlue;
         /// <summary>
-        /// The index order is rasterize, crop, save, matching the rows written in SaveToFile.
+        /// Indexed by WarningType: rasterize, crop, save, matching the rows written in SaveToFile.
         /// </summary>
         private static bool[] warnings = { true, true, true };
         private static UploadMode mode = UploadMode.Server;
@@ -92,8 +92,7 @@ namespace QuameRo
         /// </summary>
         private static Color GetStringColor(string c)
         {
-            Color cc = Color.FromArgb(Int32.Parse(c));
-            return cc;
+            return Color.FromArgb(Int32.Parse(c));
         }
 
         /// <summary>
@@ -200,13 +199,11 @@ namespace QuameRo
             dataSet.Tables[0].Rows.Add("right", UserPreference.GetColorString
                                                 (UserPreference.right));
 
-            // The three warnings are stored by array index. 0, 1 and 2 must stay in step with the
-            // WarningType values used by GetWarning and SetWarning.
-            dataSet.Tables[0].Rows.Add("Rasterize", UserPreference.warnings[0]);
+            dataSet.Tables[0].Rows.Add("Rasterize", UserPreference.warnings[(int)WarningType.Rasterize]);
 
-            dataSet.Tables[0].Rows.Add("Crop", UserPreference.warnings[1]);
+            dataSet.Tables[0].Rows.Add("Crop", UserPreference.warnings[(int)WarningType.Crop]);
 
-            dataSet.Tables[0].Rows.Add("Save", UserPreference.warnings[2]);
+            dataSet.Tables[0].Rows.Add("Save", UserPreference.warnings[(int)WarningType.Save]);
 
             // Enums are written with ToString, so their member names become the stored text.
             // Renaming a member of UploadMode or UploadAs stops older files from loading that
@@ -281,8 +278,8 @@ namespace QuameRo
                         // The DataSet reads every value back as a string, which is why each case
                         // parses its text. A row with no value element gives null here, and the
                         // Parse calls then throw, which yields -1.
-                        string nameofsetting = (arr[0]) as string;
-                        string valueofsetting = (arr[1]) as string;
+                        string nameofsetting = arr[0] as string;
+                        string valueofsetting = arr[1] as string;
                         switch (nameofsetting)
                         {
                             case "bg":
@@ -312,13 +309,13 @@ namespace QuameRo
                                 right = UserPreference.GetStringColor(valueofsetting);
                                 break;
                             case "Rasterize":
-                                warnings[0] = Boolean.Parse(valueofsetting);
+                                warnings[(int)WarningType.Rasterize] = Boolean.Parse(valueofsetting);
                                 break;
                             case "Crop":
-                                warnings[1] = Boolean.Parse(valueofsetting);
+                                warnings[(int)WarningType.Crop] = Boolean.Parse(valueofsetting);
                                 break;
                             case "Save":
-                                warnings[2] = Boolean.Parse(valueofsetting);
+                                warnings[(int)WarningType.Save] = Boolean.Parse(valueofsetting);
                                 break;                                                            
                             case "mode":
                                 // Only the exact text "Server" selects server mode. Any other
@@ -762,8 +759,7 @@ namespace QuameRo
         /// </summary>
         public static bool GetWarning(WarningType type)
         {
-            bool val = warnings[(int)type];
-            return val;
+            return warnings[(int)type];
         }
 
         public static void SetWarning(WarningType type, bool val)
